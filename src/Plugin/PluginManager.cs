@@ -40,14 +40,13 @@ namespace SubTool.Plugin
 				watcher.Path = PluginDir;
 	 			watcher.Filter = "*.*";
 				watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite;
-				// A rename is handled as a new file plus a removal; adding first means a renamed
-				// plugin with the same CLSID is rejected as a duplicate before the old entry is
-				// removed.
+				// A rename is handled as a removal plus a new file; removing first keeps the renamed
+				// plugin, with its same CLSID, from being rejected as a duplicate of its old entry.
 				watcher.Renamed += new RenamedEventHandler(
 					delegate(object source, RenamedEventArgs e)
 				{
-					OnPluginNew(e.FullPath);
 					OnPluginRemove(e.OldFullPath);
+					OnPluginNew(e.FullPath);
 				});
 				watcher.Changed += new FileSystemEventHandler(
 					delegate(object source, FileSystemEventArgs e)
