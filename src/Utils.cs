@@ -63,8 +63,9 @@ namespace SubTool
         {
             Encoding retVal = defaultEncoding;
 
-            // The file must exist. It is closed even if detection throws.
-            Stream stream = File.Open(fileName, FileMode.Open);
+            // The file must exist. It is only read, and others may keep it open; it is closed even
+            // if detection throws.
+            Stream stream = File.Open(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             try
             {
                 retVal = GetEncoding(stream, defaultEncoding);

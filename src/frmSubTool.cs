@@ -141,7 +141,8 @@ namespace SubTool
                 Icon newIcon = Icon.FromHandle(hIcon);
                 if (newIcon != null)
                 {
-                   this.Icon = newIcon;
+                   // A copy that owns its handle, since hIcon is destroyed below.
+                   this.Icon = (Icon)newIcon.Clone();
                 }
                 Utils.DestroyIcon(hIcon);
             }
@@ -671,8 +672,8 @@ namespace SubTool
             if (isGlassSupported)
             {
                 Graphics g = e.Graphics;
-                Brush brush = new SolidBrush(Color.Black);
-                g.FillRectangle(brush, this.ClientRectangle);
+                using (Brush brush = new SolidBrush(Color.Black))
+                    g.FillRectangle(brush, this.ClientRectangle);
             }
         }
     }

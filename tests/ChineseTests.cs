@@ -10,8 +10,12 @@ namespace SubTool.Tests
         [Fact]
         public void ShippedDictionaryConvertsChineseTextBothWays()
         {
-            // As PluginManager.LoadPlugins builds the two converters from DICT.TXT.
-            HZHelper hz = new HZHelper(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DICT.TXT"), true);
+            // As PluginManager.LoadPlugins builds the two converters from DICT.TXT, here while
+            // another reader holds the file open, as for a file that cannot be written.
+            string dictFile = Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "DICT.TXT");
+            HZHelper hz;
+            using (new FileStream(dictFile, FileMode.Open, FileAccess.Read, FileShare.Read))
+                hz = new HZHelper(dictFile, true);
             IPlugin toChs = new GBKPlugin(hz, Chinese.Chs);
             IPlugin toCht = new GBKPlugin(hz, Chinese.Cht);
             Sub sub = new Sub(1);

@@ -128,6 +128,18 @@ namespace SubTool.Tests
         }
 
         [Fact]
+        public void FileWithoutChsCodeOrEngCodeLoads()
+        {
+            IniPlugin plugin = new IniPlugin(WriteFile("rules.spi", "[General]\r\n" + Tidy + "\r\n[Code]\r\n1 = a(DIV)b\r\n"));
+            List<ISub> subtitle = OneEntry("a");
+
+            plugin.Apply(subtitle, Language.En_Chs);
+
+            Assert.True(plugin.IsValidPlugin);
+            Assert.Equal("b", subtitle[0].Content);
+        }
+
+        [Fact]
         public void FileWithoutNameCommentOrClsidIsNotAPlugin()
         {
             Assert.False(General("Name = Tidy\r\nComment = 整理").IsValidPlugin);
@@ -162,12 +174,20 @@ namespace SubTool.Tests
             PluginList byDepend = new PluginList { second, first };
             PluginList byVersion = new PluginList { newer, older };
 
-            // As PluginManager.LoadPlugins sorts after the folder scan.
-            byDepend.Sort(byDepend);
-            byVersion.Sort(byVersion);
+            // As PluginManager.LoadPlugins sorts after the folder scan, by a copy of the list.
+            byDepend.Sort(new PluginList { second, first });
+            byVersion.Sort(new PluginList { newer, older });
 
             Assert.Equal(new IPlugin[] { first, second }, byDepend);
             Assert.Equal(new IPlugin[] { older, newer }, byVersion);
+
+            // A dependency whose Comment sorts last still comes before its dependent.
+            IniPlugin a = General("Name = A\r\nComment = z");
+            IniPlugin b = General("Name = B\r\nComment = m");
+            IniPlugin c = General("Name = C\r\nComment = a\r\nDepend = A");
+            PluginList chain = new PluginList { a, b, c };
+            chain.Sort(new PluginList { a, b, c });
+            Assert.True(chain.IndexOf(a) < chain.IndexOf(c));
         }
     }
 }

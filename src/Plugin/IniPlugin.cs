@@ -87,9 +87,16 @@ namespace SubTool.Plugin
                             source.Reload();
                         }
                     }
-                    catch { }
-                    // General and Code are added when absent, so the property getters and the Code
-                    // loop always find a section.
+                    catch
+                    {
+                        // A failed read is tried again at the next Load. On the first load there
+                        // is nothing to keep, so the error goes to the caller.
+                        lastWriteTime = DateTime.MinValue;
+                        if (source == null)
+                            throw;
+                    }
+                    // General and the three code sections are added when absent, so the property
+                    // getters and the rule loops always find a section.
                     if (source.Configs[GeneralSection] == null)
                     {
                         source.AddConfig(GeneralSection);
@@ -97,6 +104,14 @@ namespace SubTool.Plugin
                     if (source.Configs[CodeSection] == null)
                     {
                         source.AddConfig(CodeSection);
+                    }
+                    if (source.Configs[ChsCodeSection] == null)
+                    {
+                        source.AddConfig(ChsCodeSection);
+                    }
+                    if (source.Configs[EngCodeSection] == null)
+                    {
+                        source.AddConfig(EngCodeSection);
                     }
                     // Rules are loaded in the order Code, ChsCode, EngCode, and Apply runs them in
                     // that order.

@@ -206,8 +206,11 @@ namespace SubTool.Plugin
 					LoadPlugin(file.FullName, file.Extension);
 				}
 				// Sorting happens only after a folder scan; plugins added later through the
-				// watcher are appended unsorted.
-				pluginList.Sort(pluginList);
+				// watcher are appended unsorted. Depend chains are looked up in a copy, since the
+				// list itself is reordered while it sorts.
+				PluginList order = new PluginList();
+				order.AddRange(pluginList);
+				pluginList.Sort(order);
 			}
 			// Returns false when nothing was loaded, including when the folder is missing and the
 			// dictionary is absent.
@@ -283,16 +286,29 @@ namespace SubTool.Plugin
 		// 依赖先后规则较强
 		public int Compare(IPlugin x, IPlugin y)
 		{
-			// Dependency wins over all else: a plugin another one depends on sorts first.
+			// Dependency wins over all else: a plugin with a shorter chain of dependencies in this
+			// list sorts first, so one that another depends on comes before it.
 			// Otherwise the order is by Comment, then by Version.
-			if(Array.IndexOf(y.Depend, x.Name) >= 0)
+			if(DependDepth(x, Count) < DependDepth(y, Count))
 				return -1;
-			if(Array.IndexOf(x.Depend, y.Name) >= 0)
+			if(DependDepth(x, Count) > DependDepth(y, Count))
 				return 1;
 			if(x.Comment == y.Comment)
 				return x.Version.CompareTo(y.Version);
 			else
 				return x.Comment.CompareTo(y.Comment);
+		}
+
+		// Length of the longest chain of plugins in this list that x depends on; limit ends a
+		// circular Depend.
+		private int DependDepth(IPlugin x, int limit)
+		{
+			int depth = 0;
+			foreach(IPlugin p in this) {
+				if(limit > 0 && Array.IndexOf(x.Depend, p.Name) >= 0)
+					depth = Math.Max(depth, DependDepth(p, limit-1) + 1);
+			}
+			return depth;
 		}
 
 		// 判定此插件是否存在
