@@ -289,9 +289,10 @@ namespace SubTool.Plugin
 			// Dependency wins over all else: a plugin with a shorter chain of dependencies in this
 			// list sorts first, so one that another depends on comes before it.
 			// Otherwise the order is by Comment, then by Version.
-			if(DependDepth(x, Count) < DependDepth(y, Count))
+			int xDepth = DependDepth(x, Count), yDepth = DependDepth(y, Count);
+			if(xDepth < yDepth)
 				return -1;
-			if(DependDepth(x, Count) > DependDepth(y, Count))
+			if(xDepth > yDepth)
 				return 1;
 			if(x.Comment == y.Comment)
 				return x.Version.CompareTo(y.Version);
