@@ -16,14 +16,14 @@ namespace SubTool.Plugin
 		/// <summary>
 		/// 这两个用于缓存单字
 		/// </summary>
-		private Dictionary<Char, Char> cache1;
-		private Dictionary<Char, Char> cache2;
+		private Dictionary<Char, Char> chs2cht_cache;
+		private Dictionary<Char, Char> cht2chs_cache;
 		// 加载缓存标记
 		private Boolean cacheLoaded;
 		// 词库
 		internal string dict = "";
 
-	public HZHelper(string dictFile, Boolean loaded)
+	public HZHelper(string dictFile, Boolean loadCache)
 	{
 		// 这里需要用GB2312打开，因为字符集含双字节，UTF-8可能会出错
 		string all = File.ReadAllText(dictFile, Utils.GetEncoding(dictFile, Encoding.GetEncoding("gb2312")));
@@ -31,15 +31,15 @@ namespace SubTool.Plugin
 		string[] data = Regex.Split(all, "\r\n[-]+");
 		cht2chs_phrase = new Dictionary<string, string>();
 		chs2cht_phrase = new Dictionary<string, string>();
-		cache1 = new Dictionary<char, char>();
-		cache2 = new Dictionary<char, char>();
+		chs2cht_cache = new Dictionary<char, char>();
+		cht2chs_cache = new Dictionary<char, char>();
 		if(data.Length == 2) {
 			if(dict.Length==0) {
 				dict = data[1]+"\r\n";
 			}
 			//加载单字进入缓存
-			if(loaded) {
-				// When loaded is false, lookups fall back to a regex over dict per character and
+			if(loadCache) {
+				// When loadCache is false, lookups fall back to a regex over dict per character and
 				// cache the result.
 				loadIntoCache();
 			}
@@ -78,15 +78,15 @@ namespace SubTool.Plugin
 					m = Regex.Match(key, @"([^ ])[ ]*=(.+)");
 					if(m.Success) {
 						// 加入简体转繁体的缓存
-						if(m.Result("$2")[0]!=32 && !cache1.ContainsKey(m.Result("$1")[0])) {
-							cache1.Add(m.Result("$1")[0], m.Result("$2")[0]);
+						if(m.Result("$2")[0]!=32 && !chs2cht_cache.ContainsKey(m.Result("$1")[0])) {
+							chs2cht_cache.Add(m.Result("$1")[0], m.Result("$2")[0]);
 						}
 						// 加入繁体转简体的缓存
-						String tmps = m.Result("$2");
-						for(int i=0; i<tmps.Length; i++) {
-							c = tmps[i];
-							if(c!=32 && !cache2.ContainsKey(c)) {
-								cache2.Add(c, m.Result("$1")[0]);
+						String chtChars = m.Result("$2");
+						for(int i=0; i<chtChars.Length; i++) {
+							c = chtChars[i];
+							if(c!=32 && !cht2chs_cache.ContainsKey(c)) {
+								cht2chs_cache.Add(c, m.Result("$1")[0]);
 							}
 						}
 					}
@@ -100,9 +100,9 @@ namespace SubTool.Plugin
 	{
 		Dictionary<char, char> cache;
 		if(convertToChs) {
-			cache = cache2;
+			cache = cht2chs_cache;
 		} else {
-			cache = cache1;
+			cache = chs2cht_cache;
 		}
 		// Characters up to 255 are returned unchanged without a lookup.
 		if(Convert.ToInt32(c) <= 255) {
