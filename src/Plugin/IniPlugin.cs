@@ -13,7 +13,7 @@ namespace SubTool.Plugin
     {
         public string SrcString;
         public string DestString;
-        public Language lanuage;
+        public Language language;
         public Code(string str, Language lang)
         {
             // Escapes are expanded before splitting: (EMPTY) becomes nothing, (SPACE) a space,
@@ -32,7 +32,7 @@ namespace SubTool.Plugin
                 SrcString = "";
                 DestString = "";
             }
-            lanuage = lang;
+            language = lang;
         }
     }
 
@@ -266,7 +266,7 @@ namespace SubTool.Plugin
                 {
                     try
                     {
-                        if (code.lanuage == Language.Both || code.lanuage == language)
+                        if (code.language == Language.Both || code.language == language)
                             str = Regex.Replace(str, code.SrcString, code.DestString);
                     }
                     catch (Exception ex)
