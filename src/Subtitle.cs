@@ -33,13 +33,13 @@ namespace SubTool
             // The encoding comes from the byte order mark, else the system ANSI code page.
             StreamReader reader = new StreamReader(stream, Utils.GetEncoding(stream, Encoding.Default));
             string str = "";
-            string s2 = "";
+            string lastLine = "";
             int pos = 0;
             // 格式化字符串
             Sub sub = null;
             while (!reader.EndOfStream)
             {
-                s2 = str;
+                lastLine = str;
                 // Lines are trimmed, so indentation is lost and blank lines never reach Content.
                 str = reader.ReadLine().Trim();
                 // 这里判断是时间轴字符串
@@ -47,12 +47,12 @@ namespace SubTool
                 {
                     // The line before a timing line belongs to the previous entry unless it parses
                     // as an integer, in which case it is the index.
-                    appendSub(sub, s2, true);
+                    appendSub(sub, lastLine, true);
                     pos++;
                     int subID;
                     try
                     {
-                        subID = Convert.ToInt32(s2);
+                        subID = Convert.ToInt32(lastLine);
                     }
                     catch
                     {
@@ -105,8 +105,8 @@ namespace SubTool
                 {
                     // Text is appended one line late, so each line can still be tested as an index
                     // if a timing line follows.
-                    appendSub(sub, s2, false);
-                    s2 = "";
+                    appendSub(sub, lastLine, false);
+                    lastLine = "";
                 }
             }
             // Flushes the last line, which the one-line lag has not yet appended.
@@ -238,15 +238,15 @@ namespace SubTool
         {
             // Entries must be Sub instances, or the loop cast throws. The result is cleaned and
             // renumbered from 1.
-            Subtitle sub = new Subtitle();
+            Subtitle extracted = new Subtitle();
             foreach (Sub item in this)
             {
                 Sub res = item.Extract(lang);
                 if (res != null)
-                    sub.Add(res);
+                    extracted.Add(res);
             }
-            sub.ReSort();
-            return sub;
+            extracted.ReSort();
+            return extracted;
         }
 
         /// <summary>
