@@ -182,7 +182,7 @@ namespace SubTool
                     chineseChars += CalcChineseCount(sub.Content);
                 }
                 if (totalChars != 0)
-                    return 100 * (double)chineseChars / (double)totalChars;
+                    return 100 * (double)chineseChars / totalChars;
                 else
                     return 0.0;
             }

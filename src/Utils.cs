@@ -97,10 +97,8 @@ namespace SubTool
                 byte byte2 = 0;
                 byte byte3 = 0;
                 long origPos = stream.Seek(0, SeekOrigin.Begin);
-                stream.Seek(0, SeekOrigin.Begin);
 
-                int nByte = stream.ReadByte();
-                byte0 = Convert.ToByte(nByte);
+                byte0 = Convert.ToByte(stream.ReadByte());
                 byte1 = Convert.ToByte(stream.ReadByte());
                 // Bytes past the end of the stream stay 0.
                 if (stream.Length >= 3)

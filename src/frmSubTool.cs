@@ -417,7 +417,7 @@ namespace SubTool
                     // check skips list rows that no longer have a plugin.
                     for (int i = 0; i < cbPlugins.CheckedIndices.Count; i++)
                     {
-                        int pluginIndex = Convert.ToInt32(cbPlugins.CheckedIndices[i]);
+                        int pluginIndex = cbPlugins.CheckedIndices[i];
                         if (pluginIndex < pluginManager.PluginList.Count)
                         {
                             IPlugin plugin = pluginManager.PluginList[pluginIndex];
@@ -523,7 +523,7 @@ namespace SubTool
             {
                 if (i < pluginManager.PluginList.Count)
                 {
-                    source.Configs[PLUGINSECTION].Set(pluginManager.PluginList[i].Name.ToString(),cbPlugins.GetItemChecked(i));
+                    source.Configs[PLUGINSECTION].Set(pluginManager.PluginList[i].Name,cbPlugins.GetItemChecked(i));
                 }
             }
             //Save the entire source to the default file.

@@ -105,7 +105,7 @@ namespace SubTool.Plugin
 			cache = chs2cht_cache;
 		}
 		// Characters up to 255 are returned unchanged without a lookup.
-		if(Convert.ToInt32(c) <= 255) {
+		if(c <= 255) {
 			return c;
 		}
 		if(cache.ContainsKey(c)) {
