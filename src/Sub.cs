@@ -147,7 +147,7 @@ namespace SubTool
                 format(BeginTime.Minutes,2),
                 format(BeginTime.Seconds,2),
                 format(BeginTime.Milliseconds,3),
-                "-->",
+                Subtitle.SUBFLAG,
                 format(EndTime.Hours,2),
                 format(EndTime.Minutes,2),
                 format(EndTime.Seconds,2),

@@ -91,7 +91,7 @@ namespace SubTool.Plugin
 			if(!Busy) {
 				Busy = true;
 				try {
-					if(String.Compare(Path.GetExtension(fileName), ".spi", true)==0) {
+					if(String.Compare(Path.GetExtension(fileName), IniPlugin.Extension, true)==0) {
 						int n;
 						IniPlugin p = getPluginByFileName(fileName, out n) as IniPlugin;
 						if(p != null) {
@@ -164,7 +164,7 @@ namespace SubTool.Plugin
 		private bool LoadPlugin(string fileName, string extension)
 		{
 			try {
-				if(String.Compare(extension, ".spi", true)==0) {
+				if(String.Compare(extension, IniPlugin.Extension, true)==0) {
 					return LoadIniPlugin(fileName);
 				} else if(String.Compare(extension, ".dll", true)==0) {
 					return LoadDllPlugin(fileName);
