@@ -63,8 +63,9 @@ namespace SubTool.Plugin
 				{
 					OnPluginRemove(e.FullPath);
 				});
-				// Events are raised on a thread-pool thread, so the handlers below call ui and
-				// change pluginList off the UI thread.
+				// Events are raised one after another on the UI's thread, so the last event of a
+				// save reads the written file.
+				watcher.SynchronizingObject = plui as System.ComponentModel.ISynchronizeInvoke;
 				watcher.EnableRaisingEvents = true;
 			}
 		}
@@ -86,8 +87,8 @@ namespace SubTool.Plugin
 		// 响应插件修改事件
 		private void OnPluginChange(string fileName)
 		{
-			// Events that arrive while Busy is set are dropped, not queued, so a change made
-			// during a long operation is missed.
+			// Events that arrive while Busy is set, which only an error box opened meanwhile
+			// lets through, are dropped, not queued.
 			if(!Busy) {
 				Busy = true;
 				try {
@@ -100,6 +101,9 @@ namespace SubTool.Plugin
 							// The index n comes from the list before reload and is only valid
 							// while the list and the ListView stay in the same order.
 							ui.ReloadPlugin(n);
+						} else if(LoadPlugin(fileName)) {
+							// A file still empty when it was created is added at its first write.
+							ui.LoadPlugin(pluginList[pluginList.Count-1]);
 						}
 					}
 				} finally {
