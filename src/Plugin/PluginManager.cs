@@ -63,8 +63,8 @@ namespace SubTool.Plugin
 				{
 					OnPluginRemove(e.FullPath);
 				});
-				// Events are raised one after another on the UI's thread, so the last event of a
-				// save reads the written file.
+				// When ui is a form, events are raised one after another on its thread, so the last
+				// event of a save reads the written file.
 				watcher.SynchronizingObject = plui as System.ComponentModel.ISynchronizeInvoke;
 				watcher.EnableRaisingEvents = true;
 			}
